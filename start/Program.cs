@@ -31,7 +31,6 @@ public static class Program
 	public static void AddScenes ()
 	{
 		Screen.SetResolution (1024, 768, false);
-		PlayerLoop.layers [0] = "Default";
 		PlayerLoop.layers [floorLayer] = "floor";
 		PlayerLoop.scenes.Add (StartMenu);
 		PlayerLoop.scenes.Add (Office);

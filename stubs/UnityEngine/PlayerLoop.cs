@@ -102,9 +102,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		Return = 13,
-		Escape = 27,
-		Space = 32
+		Escape = 27
 	}
 
 	public static class Input
