@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Wanders the MoveNode network: walks to a node, picks a random neighbour other than the one it
-/// came from, and pauses 5 to 7 seconds after a random run of stops.
+/// came from, or back out of a dead end, and pauses 5 to 7 seconds after a random run of stops.
 /// </summary>
 public class Boss : MonoBehaviour
 {
@@ -67,15 +67,15 @@ public class Boss : MonoBehaviour
 			}
 
 			float distance = Vector2.Distance (new Vector2 (node.transform.position.x, node.transform.position.y), new Vector2 (transform.position.x, transform.position.y));
-			// Arrival tolerance; a leg is only ever two seconds long, so a frame-rate spike can
-			// overshoot this radius.
-			if (distance > 0.2f) {
+			// Arrival tolerance; a step that would reach or pass the node arrives instead, so a
+			// slow frame can't overshoot it.
+			if (distance > 0.2f && distance > new Vector2 (xVelocity, yVelocity).magnitude * Time.deltaTime) {
 				transform.Translate (xVelocity * Time.deltaTime, yVelocity * Time.deltaTime, 0);
 			} else {
 				int nextStop = UnityEngine.Random.Range (0, node.connectedNodes.Count);
-				// A node whose only neighbour is prevNode makes this loop spin forever, and an
-				// empty list makes the index throw.
-				while (node.connectedNodes [nextStop] == prevNode) {
+				// A dead end, whose only neighbour is prevNode, sends the boss back; an empty list
+				// makes the index throw.
+				while (node.connectedNodes.Count > 1 && node.connectedNodes [nextStop] == prevNode) {
 					nextStop = UnityEngine.Random.Range (0, node.connectedNodes.Count);
 				}
 				transform.position = node.transform.position;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Same wandering as Boss, but it bounces back from dead-end nodes and halts the editor on a node
-/// with no links.
+/// Same wandering as Boss, but it walks back from dead-end nodes without snapping onto them and
+/// halts the editor on a node with no links.
 /// </summary>
 public class Coworker : MonoBehaviour
 {
@@ -65,7 +65,9 @@ public class Coworker : MonoBehaviour
 				}
 			}
 			float distance = Vector2.Distance (new Vector2 (node.transform.position.x, node.transform.position.y), new Vector2 (transform.position.x, transform.position.y));
-			if (distance > 0.2f) {
+			// A step that would reach or pass the node arrives instead, so a slow frame can't
+			// overshoot it.
+			if (distance > 0.2f && distance > new Vector2 (xVelocity, yVelocity).magnitude * Time.deltaTime) {
 				transform.Translate (xVelocity * Time.deltaTime, yVelocity * Time.deltaTime, 0);
 			} else {
 				MoveNode temp;

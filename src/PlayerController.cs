@@ -51,9 +51,9 @@ public class PlayerController : MonoBehaviour {
 				}
 			}
 
-			// Velocity is the full starting offset, so each move takes about one second; the 0.2
-			// radius can be overshot on a slow frame.
-			if(distanceTraveled < 0.2f)
+			// Velocity is the full starting offset, so each move takes about one second; a step
+			// that passed the target leaves less than a step to it, so a slow frame stops here too.
+			if(distanceTraveled < 0.2f || distanceTraveled < velocity.magnitude * Time.deltaTime)
 			{
 				velocity = new Vector3(0,0,0);
 				movePlayer = false;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
@@ -105,6 +106,17 @@ public class GameTests
 		return turns;
 	}
 
+	/// <summary>
+	/// Plays frames until the walker is near the goal, then one slow frame of half a second.
+	/// </summary>
+	static void SlowFrameNear (Transform walker, Vector3 goal, float near)
+	{
+		while (Vector3.Distance (walker.position, goal) > near) {
+			Play ("wait 0.05");
+		}
+		PlayerLoop.Frame (0.5f);
+	}
+
 	[Fact]
 	public void MoodsClampToTheBarSpan ()
 	{
@@ -169,6 +181,11 @@ public class GameTests
 		Play ("click 435 614");
 		Play ("wait 0.6");
 		Assert.Equal (tile.position, player.transform.position);
+		// A slow frame that steps past the target still stops on it.
+		tile = PlayerLoop.components.OfType<BoxCollider2D> ().First (collider => collider.gameObject.layer == Program.floorLayer).transform;
+		Click (tile);
+		SlowFrameNear (player.transform, tile.position, 0.7f);
+		Assert.Equal (tile.position, player.transform.position);
 	}
 
 	[Fact]
@@ -176,6 +193,18 @@ public class GameTests
 	{
 		Office ();
 		Boss boss = Find<Boss> ();
+		// A dead end sends the boss back the way it came.
+		MoveNode deadEnd = new GameObject ("dead end").AddComponent<MoveNode> ();
+		deadEnd.transform.position = boss.transform.position;
+		deadEnd.connectedNodes = new List<MoveNode> { boss.node };
+		boss.prevNode = boss.node;
+		boss.node = deadEnd;
+		Assert.True (Task.Run (() => Play ("wait 0.05")).Wait (5000));
+		Assert.Equal (deadEnd.connectedNodes [0], boss.node);
+		// A slow frame that would step past the node arrives on it.
+		Vector3 goal = boss.node.transform.position;
+		SlowFrameNear (boss.transform, goal, 0.5f);
+		Assert.Equal (goal, boss.transform.position);
 		Wander (boss, () => boss.node);
 	}
 
@@ -184,6 +213,9 @@ public class GameTests
 	{
 		Office ();
 		Coworker coworker = Find<Coworker> ();
+		Vector3 goal = coworker.node.transform.position;
+		SlowFrameNear (coworker.transform, goal, 0.5f);
+		Assert.Equal (goal, coworker.transform.position);
 		Assert.NotEqual (0, Wander (coworker, () => coworker.node));
 	}
 

@@ -12,6 +12,10 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public float magnitude {
+			get { return Distance (this, new Vector2 (0, 0)); }
+		}
+
 		public static float Distance (Vector2 a, Vector2 b)
 		{
 			return (float)System.Math.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
@@ -27,6 +31,10 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 			this.z = z;
+		}
+
+		public float magnitude {
+			get { return Distance (this, new Vector3 (0, 0, 0)); }
 		}
 
 		public static Vector3 operator + (Vector3 a, Vector3 b)
