@@ -198,9 +198,9 @@ public class timeManager : MonoBehaviour
 				day++;
 				updateDay();
 			}
-			// With maxDays = 5 the clock stops when day reaches 5, and the ending screen replaces
-			// the clock from then on.
-			if(day == maxDays)
+			// With maxDays = 5 the clock stops when Friday ends and day reaches 6, and the ending
+			// screen replaces the clock from then on.
+			if(day > maxDays)
 			{
 				//game over
 				//stop recording time

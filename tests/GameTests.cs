@@ -385,7 +385,12 @@ public class GameTests
 				time.addTime (0, 8);
 				Play ("wait 0.05");
 			}
+			Assert.True (Shows ("FRI 9 :0 0"));
+			time.addTime (0, 8);
+			Play ("wait 0.05");
 			Assert.True (Shows (outcome.text));
+			Assert.All (time.allcoworkers, coworker => Assert.False (coworker.enabled));
+			Assert.All (time.allevents, dot => Assert.False (dot.enabled));
 			Assert.Equal (outcome.music, PlayerLoop.sounds.Last ().gameObject.name);
 			Assert.False (time.gameMusic.isPlaying);
 			Click ("Quit Game");
