@@ -78,8 +78,8 @@ public class Coworker : MonoBehaviour
 					prevNode = temp;
 				} else if (node.connectedNodes.Count > 0) {
 					int nextStop = UnityEngine.Random.Range (0, node.connectedNodes.Count);
-					// Loops forever if every neighbour equals prevNode, which can happen when
-					// prevNode is null and the list repeats entries.
+					// Loops forever if every neighbour equals prevNode, which can happen when the
+					// list repeats entries.
 					while (node.connectedNodes [nextStop] == prevNode) {
 						nextStop = UnityEngine.Random.Range (0, node.connectedNodes.Count);
 					}

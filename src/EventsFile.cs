@@ -104,12 +104,12 @@ public class EventsFile : MonoBehaviour
 				usedIndexes.Clear ();
 			}
 			int randIndex = UnityEngine.Random.Range (0, allEvents.Count());
-			int dummyVar = 0;
+			int scanIndex = 0;
 			// On a collision it scans upward from 0 to the first unused index, so repeats aren't
 			// uniformly random.
 			while (usedIndexes.IndexOf (randIndex) != -1) {
-				randIndex = dummyVar;
-				dummyVar++;
+				randIndex = scanIndex;
+				scanIndex++;
 			}
 			usedIndexes.Add (randIndex);
 			return allEvents [randIndex];
@@ -126,10 +126,10 @@ public class EventsFile : MonoBehaviour
 		print (sortedEvents.Keys);
 		print (sortedEvents [key].Count);
 		if (sortedEvents[key].Count>0) {
-			int upper = UnityEngine.Random.Range (0, sortedEvents [key].Count);
+			int randIndex = UnityEngine.Random.Range (0, sortedEvents [key].Count);
 			print (sortedEvents [key].Count);
-			print (upper);
-			return sortedEvents [key] [upper];
+			print (randIndex);
+			return sortedEvents [key] [randIndex];
 		}
 		return null;
 	}

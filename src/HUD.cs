@@ -19,22 +19,22 @@ public class HUD : MonoBehaviour
 	void OnGUI ()
 	{
 		// Bars fill a ninth of the screen; mood -50 gives empty and 50 full, e.g. 0 fills half.
-		int spacing = Screen.width / 9;
+		int barWidth = Screen.width / 9;
 
 		GUI.Label (new Rect (10, 100, 50, 20), "Boss: ");
 		GUI.Label (new Rect (10, 160, 50, 20), "Co:   ");
 
 		GUI.color = bossColor;
-		GUI.DrawTexture (new Rect (60, 90, spacing * (Boss.getHappiness () + 50) / 100f, 40), bossBar);
+		GUI.DrawTexture (new Rect (60, 90, barWidth * (Boss.getHappiness () + 50) / 100f, 40), bossBar);
 		GUI.color = coworkColor;
-		GUI.DrawTexture (new Rect (60, 150, spacing * (Coworker.getHappiness () + 50) / 100f, 40), coworkBar);
+		GUI.DrawTexture (new Rect (60, 150, barWidth * (Coworker.getHappiness () + 50) / 100f, 40), coworkBar);
 
 		GUI.color = Color.white;
 		// Drawn after the bars so it overlays them at full width.
-		GUI.DrawTexture (new Rect (60, 90, spacing, 40), thing);
+		GUI.DrawTexture (new Rect (60, 90, barWidth, 40), thing);
 
 		GUI.color = Color.white;
-		GUI.DrawTexture (new Rect (60, 150, spacing, 40), thing);
+		GUI.DrawTexture (new Rect (60, 150, barWidth, 40), thing);
 
 		if (waitTime > 0) {
 			int spot = (Screen.width - 300) / 2;

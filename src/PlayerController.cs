@@ -25,7 +25,7 @@ public class PlayerController : MonoBehaviour {
 			transform.Translate(velocity * Time.deltaTime);
 
 			// Distance to the clicked floor object's position, not to the click point.
-			float distanceTraveled = Vector3.Distance(hitInfo.transform.position , transform.position);
+			float distanceLeft = Vector3.Distance(hitInfo.transform.position , transform.position);
 			animationTime += Time.deltaTime;
 			if(animationTime >= 0.5f) {
 				animationTime = 0;
@@ -53,7 +53,7 @@ public class PlayerController : MonoBehaviour {
 
 			// Velocity is the full starting offset, so each move takes about one second; a step
 			// that passed the target leaves less than a step to it, so a slow frame stops here too.
-			if(distanceTraveled < 0.2f || distanceTraveled < velocity.magnitude * Time.deltaTime)
+			if(distanceLeft < 0.2f || distanceLeft < velocity.magnitude * Time.deltaTime)
 			{
 				velocity = new Vector3(0,0,0);
 				movePlayer = false;

@@ -14,7 +14,7 @@ public class timeManager : MonoBehaviour
 	public int hour;
 	private string date;
 
-	public float minutesInDay = 8f;					//each day should be 8 game minutes long
+	public float minutesInDay = 8f;					//each day should be 8 game hours long
 	public int maxDays = 5;
 	private int day = 1;
 	private string dayOfWeek = "MON";
@@ -60,18 +60,18 @@ public class timeManager : MonoBehaviour
 	void OnGUI ()
 	{
 		float x = 600f;
-		float z = 200f;
-		float a = 100f;
-		float b = 50f;
+		float y = 200f;
+		float buttonWidth = 100f;
+		float buttonHeight = 50f;
 
 		if(pauseTime)
 		{
-			GUI.Label(new Rect(x, z, 200f, 100f), "Game Paused", announceStyle);
-			if(GUI.Button(new Rect(x, z + 100, a, b), "Exit", buttonStyle))
+			GUI.Label(new Rect(x, y, 200f, 100f), "Game Paused", announceStyle);
+			if(GUI.Button(new Rect(x, y + 100, buttonWidth, buttonHeight), "Exit", buttonStyle))
 			{
 				Application.LoadLevel(0);
 			}
-			if(GUI.Button(new Rect(x, z + 150, a, b), "Resume", buttonStyle))
+			if(GUI.Button(new Rect(x, y + 150, buttonWidth, buttonHeight), "Resume", buttonStyle))
 			{
 				pauseTime = false;
 				this.stopScripts(true);
@@ -97,7 +97,7 @@ public class timeManager : MonoBehaviour
 					victoryMusic.Play();
 					gameMusic.Stop();
 				}
-				GUI.Label(new Rect(x, z, 300f, 100f), "Congratulations! You got the raise.", announceStyle);
+				GUI.Label(new Rect(x, y, 300f, 100f), "Congratulations! You got the raise.", announceStyle);
 			}
 			else if(boss_happiness >= goal && coworker_happiness < 0)
 			{
@@ -106,7 +106,7 @@ public class timeManager : MonoBehaviour
 					defeatMusic.Play();
 					gameMusic.Stop();
 				}				
-				GUI.Label(new Rect(x - 50, z, 300f, 100f), "Congratulations! You got the raise. However, the coworkers ambush you in the back alley. While healing from many broken bones, the Boss just replaces you.", announceStyle);
+				GUI.Label(new Rect(x - 50, y, 300f, 100f), "Congratulations! You got the raise. However, the coworkers ambush you in the back alley. While healing from many broken bones, the Boss just replaces you.", announceStyle);
 			}
 			else if(boss_happiness < goal && coworker_happiness < 0)
 			{
@@ -115,7 +115,7 @@ public class timeManager : MonoBehaviour
 					defeatMusic.Play();
 					gameMusic.Stop();
 				}
-				GUI.Label(new Rect(x, z, 300f, 100f), "You're Fired!", announceStyle);
+				GUI.Label(new Rect(x, y, 300f, 100f), "You're Fired!", announceStyle);
 			}
 			else if(boss_happiness < goal && coworker_happiness >= 0)
 			{
@@ -124,10 +124,10 @@ public class timeManager : MonoBehaviour
 					defeatMusic.Play();
 					gameMusic.Stop();
 				}
-				GUI.Label(new Rect(x, z, 300f, 100f), "No promotion, but at least you still have a job.", announceStyle);
+				GUI.Label(new Rect(x, y, 300f, 100f), "No promotion, but at least you still have a job.", announceStyle);
 			}
 
-			if(GUI.Button(new Rect(x, z + 50, a, b), "Quit Game", buttonStyle))
+			if(GUI.Button(new Rect(x, y + 50, buttonWidth, buttonHeight), "Quit Game", buttonStyle))
 			{
 				Application.LoadLevel(0);
 			}
@@ -215,18 +215,18 @@ public class timeManager : MonoBehaviour
 	/// Enables or disables every coworker and event script together, for pausing, resuming and the
 	/// end of the week.
 	/// </summary>
-	private void stopScripts(bool v)
+	private void stopScripts(bool enable)
 	{
 		int num_coworkers = allcoworkers.Count;
 		for(int i = 0; i < num_coworkers; i++)
 		{
-			allcoworkers[i].enabled = v;
+			allcoworkers[i].enabled = enable;
 		}
 
 		int num_events = allevents.Count;
 		for(int j = 0; j < num_events; j++)
 		{
-			allevents[j].enabled = v;
+			allevents[j].enabled = enable;
 		}
 	}
 
