@@ -27,7 +27,6 @@ public class EventDot : MonoBehaviour
 		if (on && et != null) {
 			GUI.color = Color.white;
 
-			int spot = Screen.width / 2;
 			// Divides by the option count, so an event with no options throws here.
 			int height = (Screen.height - 210) / et.boss.Count;
 			Rect textBox = new Rect (0, 200, 300, 50);

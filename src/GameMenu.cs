@@ -8,8 +8,6 @@ public class GameMenu : MonoBehaviour {
 	{
 		// Buttons sit in a 225-pixel-spaced row along the bottom; scene indices 1, 2, 3 are game,
 		// instructions and credits.
-		int midWidth  = Screen.width/2;
-		int midHeight = Screen.height/5;
 		GUI.DrawTexture(new Rect(0,0,Screen.width,Screen.height), background);
 		if(GUI.Button (new Rect(0,Screen.height-50,200,50),new GUIContent("Game Start"),style))
 		{

@@ -5,9 +5,6 @@ public class Instructions : MonoBehaviour {
 	
 	void OnGUI()
 	{
-		int sw = Screen.width/10;
-		int sh = Screen.height/10;
-		Rect backgroundRect = new Rect(sw,sh,Screen.width-2*sw,Screen.height-2*sh);
 		GUI.Label(new Rect(375,0,Screen.width,Screen.height), instruct);
 	}
 	// Use this for initialization
